@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class IceElement : BaseElement
+{
+    /// <summary>
+    /// Ice can always be chosen; all behaviour comes from the base class.
+    /// </summary>
+    public override bool CanBeEnabled()
+    {
+        return true;
+    }
+    
+    public override void EnableElement()
+    {
+        base.EnableElement();
+    }
+    
+    public override void DisableElement()
+    {
+        base.DisableElement();
+    }
+}
