@@ -1,6 +1,15 @@
 using UnityEngine;
 using UnityEngine.Events;
 
+public enum CollectEventType
+{
+    none,
+    score,
+    key,
+    speedBoost,
+    win
+}
+
 [System.Serializable]
 public class CollectEvent
 { 

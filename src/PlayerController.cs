@@ -14,10 +14,11 @@ public class PlayerController : MonoBehaviour
         rb = GetComponent<Rigidbody>();
     }
 
-    void onMove(InputValue movementValue)
+    void OnMove(InputValue movementValue)
     {
-        movementValue.Get<Vector2>();
-        movementX = movementY;
+        Vector2 movementVector = movementValue.Get<Vector2>();
+        movementX = movementVector.x;
+        movementY = movementVector.y;
     }
 
     private void FixedUpdate()

@@ -13,6 +13,9 @@ public class Timer : MonoBehaviour
     private int highScore = 0;
     private const string HighScoreKey = "HighScore";
 
+    [SerializeField] private TMP_Text scoreTxt;
+    [SerializeField] private TMP_Text highScoreTxt;
+
     void Start()
     {
         // ResetTimer reads the current level's time, so LevelManager.instance must exist by now.
@@ -54,10 +57,12 @@ public class Timer : MonoBehaviour
 
     void UpdateScoreDisplay()
     {
+        scoreTxt.text = $"Score: { currentScore }";
     }
 
     void UpdateHighScoreDisplay()
     {
+        highScoreTxt.text = $"High Score: { highScore }";
     }
 
     public void AddScore(int points)
