@@ -73,7 +73,7 @@ public static class Scenes
     static GameObject Make(string name, Transform parent = null, Vector3 position = default, bool active = true)
     {
         var g = new GameObject(name);
-        g.transform.SetParent(parent, false);
+        g.transform.SetParent(parent);
         g.transform.localPosition = position;
         g.SetActive(active);
         return g;

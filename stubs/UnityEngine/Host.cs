@@ -86,7 +86,7 @@ namespace UnityEngine
         {
             if (obj is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); return; }
             var g = (GameObject)obj;
-            g.transform.SetParent(null, false);
+            g.transform.SetParent(null);
             foreach (Transform t in g.transform.Walk())
             {
                 t.gameObject.destroyed = true;

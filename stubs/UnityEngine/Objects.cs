@@ -29,7 +29,7 @@ namespace UnityEngine
         {
             var copy = new GameObject(source.name) { layer = source.layer, tag = source.tag };
             copy.SetActive(source.activeSelf);
-            copy.transform.SetParent(parent, false);
+            copy.transform.SetParent(parent);
             copy.transform.localPosition = source.transform.localPosition;
             copy.transform.localRotation = source.transform.localRotation;
             foreach (Component c in source.components.Skip(1))
@@ -126,14 +126,16 @@ namespace UnityEngine
         public Transform parent => parentTransform;
         public Transform root => parent == null ? this : parent.root;
 
-        public void SetParent(Transform newParent, bool worldPositionStays = true)
+        // The world position and rotation stay.
+        public void SetParent(Transform newParent)
         {
             Vector3 p = position;
             Quaternion r = rotation;
             parentTransform?.children.Remove(this);
             parentTransform = newParent;
             newParent?.children.Add(this);
-            if (worldPositionStays) { position = p; rotation = r; }
+            position = p;
+            rotation = r;
         }
 
         // World values follow the parent; there is no scale.

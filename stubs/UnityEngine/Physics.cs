@@ -9,11 +9,11 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public float mass = 1, linearDamping;
+        public float linearDamping;
         public Vector3 linearVelocity, angularVelocity;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
-            linearVelocity += force / mass * (mode == ForceMode.Force ? Time.fixedDeltaTime : 1);
+            linearVelocity += force * (mode == ForceMode.Force ? Time.fixedDeltaTime : 1);
 
         public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
     }
@@ -68,7 +68,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) =>
