@@ -117,11 +117,11 @@ public static class Scenes
     {
         var audio = Make("AudioManager").AddComponent<AudioManager>();
         audio.audioSourcePrefab = Make("AudioSourcePrefab", audio.transform).AddComponent<AudioSource>();
-        var click = Make("ButtonClickSound").AddComponent<ButtonClickSound>();
-        click.buttonClickSound = Clip("click");
         Make("LevelManager").AddComponent<LevelManager>();
 
         var ui = Make("MenuCanvas").AddComponent<MainMenuUi>();
+        var click = ui.gameObject.AddComponent<ButtonClickSound>();
+        click.buttonClickSound = Clip("click");
         var panels = new Dictionary<string, GameObject> { ["Main"] = Make("MainPanel", ui.transform), ["Lose"] = Make("LosePanel", ui.transform, default, false), ["Win"] = Make("WinPanel", ui.transform, default, false) };
         foreach (var (name, panel) in panels)
         {
@@ -134,12 +134,13 @@ public static class Scenes
         Host.Set(ui, "winTimeTxt", Text("WinTime", panels["Win"].transform));
 
         // The level button: its own image, a frame, and the level's image inside the frame.
-        GameObject levelObject = Button("Level1", panels["Main"].transform, null);
+        LevelButton level = null;
+        GameObject levelObject = Button("Level1", panels["Main"].transform, () => { click.PlayButtonClick(); level.PlayLevel(); });
         levelObject.AddComponent<Image>();
         GameObject frame = Make("Frame", levelObject.transform);
         frame.AddComponent<Image>();
         Make("LevelImage", frame.transform).AddComponent<Image>();
-        var level = levelObject.AddComponent<LevelButton>();
+        level = levelObject.AddComponent<LevelButton>();
         var settings = Host.Get<LevelSettings>(level, "levelSettings");
         Host.Set(settings, "levelName", "Level 1");
         Host.Set(settings, "levelImage", new Sprite { name = "Level1Image" });
@@ -148,7 +149,6 @@ public static class Scenes
         // The editor validates once to find the references and again to copy the level's name and image.
         Host.Send(level, "OnValidate");
         Host.Send(level, "OnValidate");
-        buttons[buttons.Count - 1] = (levelObject, () => { click.PlayButtonClick(); level.PlayLevel(); });
 
         var quit = panels["Main"].AddComponent<QuitButton>();
         Button("Quit", panels["Main"].transform, () => { click.PlayButtonClick(); quit.QuitGame(); });

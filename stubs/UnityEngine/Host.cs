@@ -54,7 +54,7 @@ namespace UnityEngine
             {
                 scene = pending;
                 pending = null;
-                foreach (GameObject g in GameObject.all.ToArray()) if (!g.transform.root.gameObject.kept) Kill(g);
+                foreach (GameObject g in GameObject.all.ToArray()) if (!g.destroyed && !g.transform.root.gameObject.kept) Kill(g);
                 scenes[scene]();
             }
         }
