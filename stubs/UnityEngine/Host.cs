@@ -73,11 +73,14 @@ namespace UnityEngine
             if (m.enabled) Send(m, "OnEnable");
         }
 
-        internal static void Activated(GameObject g, bool active)
+        // Scripts of objects that became active wake or hear OnEnable; those that became inactive hear OnDisable.
+        internal static void Activated(GameObject[] before, GameObject[] after)
         {
-            foreach (MonoBehaviour m in g.transform.Walk().Where(t => t.gameObject.activeSelf).SelectMany(t => t.gameObject.components.OfType<MonoBehaviour>()).ToArray())
-                if (active && !m.awoken) Wake(m);
-                else if (m.awoken && m.enabled) Send(m, active ? "OnEnable" : "OnDisable");
+            foreach (MonoBehaviour m in after.Except(before).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray())
+                if (!m.awoken) Wake(m);
+                else if (m.enabled) Send(m, "OnEnable");
+            foreach (MonoBehaviour m in before.Except(after).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray())
+                if (m.awoken && m.enabled) Send(m, "OnDisable");
         }
 
         internal static void Destroy(Object obj, float t) => doomed.Add((obj, clock + t));

@@ -70,10 +70,12 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            bool was = activeInHierarchy;
+            GameObject[] before = Live();
             active = value;
-            if (was != activeInHierarchy) Host.Activated(this, value);
+            Host.Activated(before, Live());
         }
+
+        GameObject[] Live() => transform.Walk().Select(t => t.gameObject).Where(g => g.activeInHierarchy).ToArray();
 
         public T AddComponent<T>() where T : Component, new()
         {
