@@ -63,7 +63,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
     }
 
     public static class Physics
@@ -79,7 +78,10 @@ namespace UnityEngine
             hitInfo = default;
             foreach (Collider c in Host.All<Collider>())
                 if (c.enabled && (layerMask & 1 << c.gameObject.layer) != 0 && c.Hit(origin, direction.normalized, out float d) && d <= maxDistance)
-                    hitInfo = new RaycastHit { collider = c, distance = maxDistance = d };
+                    {
+                    hitInfo = new RaycastHit { collider = c };
+                    maxDistance = d;
+                }
             return hitInfo.collider != null;
         }
 
