@@ -78,7 +78,7 @@ namespace UnityEngine
             hitInfo = default;
             foreach (Collider c in Host.All<Collider>())
                 if (c.enabled && (layerMask & 1 << c.gameObject.layer) != 0 && c.Hit(origin, direction.normalized, out float d) && d <= maxDistance)
-                    {
+                {
                     hitInfo = new RaycastHit { collider = c };
                     maxDistance = d;
                 }
