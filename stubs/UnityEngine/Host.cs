@@ -87,7 +87,6 @@ namespace UnityEngine
 
         static void Kill(Object obj)
         {
-            if (obj is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); return; }
             var g = (GameObject)obj;
             g.transform.SetParent(null);
             foreach (Transform t in g.transform.Walk())

@@ -19,19 +19,10 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject copy = Clone(original as GameObject ?? (original as Component).gameObject, null);
+            GameObject source = original as GameObject ?? (original as Component).gameObject;
+            var copy = new GameObject(source.name) { layer = source.layer, tag = source.tag };
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            return original is Component c ? (T)(Object)copy.components.First(k => k.GetType() == c.GetType()) : (T)(Object)copy;
-        }
-
-        static GameObject Clone(GameObject source, Transform parent)
-        {
-            var copy = new GameObject(source.name) { layer = source.layer, tag = source.tag };
-            copy.SetActive(source.activeSelf);
-            copy.transform.SetParent(parent);
-            copy.transform.localPosition = source.transform.localPosition;
-            copy.transform.localRotation = source.transform.localRotation;
             foreach (Component c in source.components.Skip(1))
             {
                 var k = (Component)c.MemberwiseClone();
@@ -39,8 +30,8 @@ namespace UnityEngine
                 if (k is MonoBehaviour m) m.awoken = m.started = false;
                 copy.components.Add(k);
             }
-            foreach (Transform child in source.transform.children) Clone(child.gameObject, copy.transform);
-            return copy;
+            copy.SetActive(source.activeSelf);
+            return original is Component o ? (T)(Object)copy.components.First(k => k.GetType() == o.GetType()) : (T)(Object)copy;
         }
 
         public static void Destroy(Object obj, float t = 0) => Host.Destroy(obj, t);
