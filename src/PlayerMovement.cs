@@ -40,6 +40,7 @@ public class PlayerMovement : MonoBehaviour
         {
             playerBubble = GetComponent<PlayerBubble>();
         }
+        totalSpeed = moveSpeed;
 
         camera = Camera.main.transform;
     }
@@ -113,11 +114,11 @@ public class PlayerMovement : MonoBehaviour
         // Move the ball
         playerBubble.Rb.AddForce(moveDirectionGlobal.x * (totalSpeed), 0, moveDirectionGlobal.z * (totalSpeed), ForceMode.Force);
 
-        // Counts down in physics time; the boost ends on the step the timer goes below zero.
+        // Counts down in physics time; the boost ends on the step the timer reaches zero.
         if (timer > 0)
         {
             timer -= Time.fixedDeltaTime;
-            if (timer < 0)
+            if (timer <= 0)
             {
                 EndSpeedBoost();
             }

@@ -73,17 +73,22 @@ public class MovingTests : Play
     [Fact]
     public void SpeedBoostRaisesTheSpeedForItsTime()
     {
-        Level();
+        Open();
+        LevelManager.instance.PlayLevel(Host.Get<LevelSettings>(Find<LevelButton>("Level1"), "levelSettings"));
+        Host.Frame();
+        Host.Set(Player.GetComponent<PlayerMovement>(), "moveSpeed", 7.5f);
+        Frames(2, KeyCode.W);
+        Assert.Equal(0.15, Body.linearVelocity.z, 2);
         Put(0, 0.5f, 12);
         Assert.True(Active("BoostIcon"));
         Body.linearVelocity = Vector3.zero;
         Frames(2, KeyCode.W);
-        Assert.Equal(0.2, Body.linearVelocity.z, 2);
+        Assert.Equal(0.25, Body.linearVelocity.z, 2);
         Frames(150);
         Assert.False(Active("BoostIcon"));
         Body.linearVelocity = Vector3.zero;
         Frames(2, KeyCode.W);
-        Assert.Equal(0.1, Body.linearVelocity.z, 2);
+        Assert.Equal(0.15, Body.linearVelocity.z, 2);
     }
 
     [Fact]
