@@ -74,7 +74,7 @@ public class MovingTests : Play
     public void SpeedBoostRaisesTheSpeedForItsTime()
     {
         Open();
-        LevelManager.instance.PlayLevel(Host.Get<LevelSettings>(Find<LevelButton>("Level1"), "levelSettings"));
+        Find<LevelButton>("Level1").PlayLevel();
         Host.Frame();
         Host.Set(Player.GetComponent<PlayerMovement>(), "moveSpeed", 7.5f);
         Frames(2, KeyCode.W);
