@@ -20,10 +20,10 @@ public class CollectEvent
     /// </summary>
     [SerializeField] private bool _success = true;
 
-    public CollectEvent(bool success = false, CollectEventType eventType = CollectEventType.none, float __value = 0){
+    public CollectEvent(bool success = false, CollectEventType eventType = CollectEventType.none, float value = 0){
         Success = success;
         EventType = eventType;
-        Value = __value;
+        Value = value;
     }
 
     public bool Success
