@@ -112,7 +112,7 @@ public class PlayerMovement : MonoBehaviour
     {
 
         // Move the ball
-        playerBubble.Rb.AddForce(moveDirectionGlobal.x * (totalSpeed), 0, moveDirectionGlobal.z * (totalSpeed), ForceMode.Force);
+        playerBubble.Rb.AddForce(moveDirectionGlobal.x * totalSpeed, 0, moveDirectionGlobal.z * totalSpeed, ForceMode.Force);
 
         // Counts down in physics time; the boost ends on the step the timer reaches zero.
         if (timer > 0)
@@ -127,7 +127,7 @@ public class PlayerMovement : MonoBehaviour
         // The impulse is applied once and the request is then cleared.
         if (jumpRequested)
         {
-            playerBubble.Rb.AddForce(Vector3.up * (jumpForce), ForceMode.Impulse);
+            playerBubble.Rb.AddForce(Vector3.up * jumpForce, ForceMode.Impulse);
             jumpRequested = false;
         }
     }
